@@ -59,7 +59,7 @@ public class CollisionDetection : MonoBehaviour {
 			Dialog_TaskComplete.SetActive(true);
 			// Scene 9 is the free drive scene loaded by ModeSelection, so it unlocks no level.
 			if (Application.loadedLevel!=9){
-				// GetInt returns 0 when the key is unset; LevelSelection later clamps 6 down to 5.
+				// GetInt returns 0 when the key is unset; LevelSelection later clamps anything above 5 down to 5.
 				PlayerPrefs.SetInt ("LevelOpen", PlayerPrefs.GetInt ("LevelOpen") + 1);
 			}
 			Buttons.SetActive(false);

@@ -21,9 +21,9 @@ public class LevelSelection : MonoBehaviour {
 		if (PlayerPrefs.GetInt ("LevelOpen") == 0){
 			PlayerPrefs.SetInt("LevelOpen",1);
 		}
-		// Six passes give 6, but only five level buttons exist, so the value is capped to stay
-		// inside levels.
-		if (PlayerPrefs.GetInt ("LevelOpen") == 6){
+		// Every pass adds 1, so the value can pass 5, but only five level buttons exist, so any
+		// value above 5 is capped to stay inside levels.
+		if (PlayerPrefs.GetInt ("LevelOpen") > 5){
 			PlayerPrefs.SetInt("LevelOpen",5);
 		}
 		levelOpen = PlayerPrefs.GetInt("LevelOpen");

@@ -240,6 +240,14 @@ public class GameTests {
 	}
 
 	[Fact]
+	public void LevelOpenAboveSixStillOpensTheLastLevel () {
+		Play (ToModes);
+		PlayerPrefs.SetInt ("LevelOpen", 7);
+		Play ("tap careerMode", "tap Level5");
+		Assert.Equal (8, Application.loadedLevel);
+	}
+
+	[Fact]
 	public void FreeDriveUnlocksNoLevel () {
 		Play (ToModes);
 		Play ("tap freeDriveMode", "tap gar", "wait 4");
