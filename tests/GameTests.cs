@@ -258,7 +258,8 @@ public class GameTests {
 	[Fact]
 	public void BrakeDoesNothingOnceTheTruckStands () {
 		Play (ToLevel1);
-		Play ("tap gar", "wait 1", "tap Break", "wait 1");
+		// 34 gains of 0.1 leave -0.1 once the brake has taken 0.2 a frame.
+		Play ("tap gar", "wait 0.55", "tap Break", "wait 1");
 		float z = TruckZ ();
 		Play ("tap Break", "wait 1");
 		Assert.Equal (z, TruckZ ());
