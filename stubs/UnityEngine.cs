@@ -215,13 +215,13 @@ namespace UnityEngine {
 				return cameras.Count > 0 ? cameras[0] : null;
 			}
 		}
+		// World units to one pixel.
+		static float unit { get { return size * 2 / Screen.height; } }
 		public Ray ScreenPointToRay (Vector3 point) {
-			float unit = size * 2 / Screen.height;
 			Vector3 local = new Vector3 ((point.x - Screen.width / 2f) * unit, (point.y - Screen.height / 2f) * unit, 0);
 			return new Ray (transform.position + transform.rotation * local, transform.rotation * new Vector3 (0, 0, 1));
 		}
 		public Vector3 WorldToScreenPoint (Vector3 point) {
-			float unit = size * 2 / Screen.height;
 			Vector3 local = Quaternion.Inverse (transform.rotation) * (point - transform.position);
 			return new Vector3 (local.x / unit + Screen.width / 2f, local.y / unit + Screen.height / 2f, local.z);
 		}
