@@ -155,10 +155,10 @@ public class Player {
 		Button ("backBtn", null, -7, 4);
 	}
 
-	// The truck with its wheels, light and camera; the driving buttons and the dialogs sit in
+	// The truck on its wheels, with its light and camera; the driving buttons and the dialogs sit in
 	// front of the camera. The stop lies ahead and the barrier further on.
 	void LevelScene () {
-		GameObject truck = Make ("truck", null, 0, 0, 0);
+		GameObject truck = Make ("truck", null, 0, 1, 0);
 		truck.AddComponent<BoxCollider> ().size = new Vector3 (2, 2, 4);
 		truck.AddComponent<AudioSource> ();
 		Script<MoveForward> (truck);

@@ -126,14 +126,14 @@ public class MoveForward : MonoBehaviour {
 						// Speed is in units per second along z, so movement does not depend on
 						// frame rate.
 						transform.position = new Vector3 (transform.position.x, transform.position.y, transform.position.z+ Time.deltaTime*speed);
-						wheel1.transform.Rotate (transform.position.x, transform.position.y, speed*Time.deltaTime);
-						wheel2.transform.Rotate (transform.position.x, transform.position.y, speed*Time.deltaTime);
-						wheel3.transform.Rotate (transform.position.x, transform.position.y, speed*Time.deltaTime);
-						wheel4.transform.Rotate (transform.position.x, transform.position.y, speed*Time.deltaTime);
-						wheel5.transform.Rotate (transform.position.x, transform.position.y, speed*Time.deltaTime);
-						wheel6.transform.Rotate (transform.position.x, transform.position.y, speed*Time.deltaTime);
-						wheel7.transform.Rotate (transform.position.x, transform.position.y, speed*Time.deltaTime);
-						wheel8.transform.Rotate (transform.position.x, transform.position.y, speed*Time.deltaTime);
+						wheel1.transform.Rotate (0, 0, speed*Time.deltaTime);
+						wheel2.transform.Rotate (0, 0, speed*Time.deltaTime);
+						wheel3.transform.Rotate (0, 0, speed*Time.deltaTime);
+						wheel4.transform.Rotate (0, 0, speed*Time.deltaTime);
+						wheel5.transform.Rotate (0, 0, speed*Time.deltaTime);
+						wheel6.transform.Rotate (0, 0, speed*Time.deltaTime);
+						wheel7.transform.Rotate (0, 0, speed*Time.deltaTime);
+						wheel8.transform.Rotate (0, 0, speed*Time.deltaTime);
 						// Speed grows by 0.1 each frame, not each second, up to about 30.
 						if (speed <30){
 							speed+=0.1f;

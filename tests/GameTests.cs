@@ -109,7 +109,8 @@ public class GameTests {
 		Play ("tap gar", "wait 1");
 		Assert.Equal (3.05, TruckZ (), 3);
 		Assert.Equal (6.1, Find ("truck").GetComponent<MoveForward> ().speed, 3);
-		Assert.NotEqual (Quaternion.identity, Find ("wheel8").transform.rotation);
+		Quaternion wheel = Find ("wheel8").transform.rotation;
+		Assert.True (wheel.z != 0 && wheel.x == 0 && wheel.y == 0);
 		Assert.Equal ("Controls/btns", Sprite ("gar"));
 		Play ("tap Break", "wait 1");
 		float z = TruckZ ();
