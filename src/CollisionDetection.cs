@@ -57,8 +57,9 @@ public class CollisionDetection : MonoBehaviour {
                 Debug.Log("*** Chartboost Interstitial() Called  ");
 			}
 			Dialog_TaskComplete.SetActive(true);
-			// Scene 9 is the free drive scene loaded by ModeSelection, so it unlocks no level.
-			if (Application.loadedLevel!=9){
+			// Scene 9 is the free drive scene loaded by ModeSelection, so it unlocks no level. Level1 is
+			// scene 4, so a level unlocks the next one only while that one is still locked.
+			if (Application.loadedLevel!=9 && PlayerPrefs.GetInt ("LevelOpen") < Application.loadedLevel-2){
 				// GetInt returns 0 when the key is unset; LevelSelection later clamps anything above 5 down to 5.
 				PlayerPrefs.SetInt ("LevelOpen", PlayerPrefs.GetInt ("LevelOpen") + 1);
 			}

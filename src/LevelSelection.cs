@@ -21,8 +21,8 @@ public class LevelSelection : MonoBehaviour {
 		if (PlayerPrefs.GetInt ("LevelOpen") == 0){
 			PlayerPrefs.SetInt("LevelOpen",1);
 		}
-		// Every pass adds 1, so the value can pass 5, but only five level buttons exist, so any
-		// value above 5 is capped to stay inside levels.
+		// Finishing the last level sets 6, but only five level buttons exist, so any value above 5
+		// is capped to stay inside levels.
 		if (PlayerPrefs.GetInt ("LevelOpen") > 5){
 			PlayerPrefs.SetInt("LevelOpen",5);
 		}

@@ -175,7 +175,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void ReachingTheStopCompletesTheTaskAndUnlocksALevel () {
+	public void ReachingTheStopCompletesTheTaskAndUnlocksTheNextLevelOnce () {
 		Play (ToLevel1);
 		Play ("tap gar", "wait 4");
 		Assert.True (Find ("Dialog_TaskComplete").activeInHierarchy);
@@ -184,9 +184,13 @@ public class GameTests {
 		Assert.Contains ("CBExternal.showInterstitial(Default)", output.ToString ());
 		Play ("tap TaskComplete_Restart");
 		Assert.Equal (0, TruckZ ());
-		Play ("tap gar", "wait 4", "tap TaskComplete_Next");
+		Play ("tap gar", "wait 4");
+		Assert.Equal (2, PlayerPrefs.GetInt ("LevelOpen"));
+		Play ("tap TaskComplete_Next");
 		Assert.Equal (5, Application.loadedLevel);
-		Play ("tap gar", "wait 4", "tap TaskComplete_Main");
+		Play ("tap gar", "wait 4");
+		Assert.Equal (3, PlayerPrefs.GetInt ("LevelOpen"));
+		Play ("tap TaskComplete_Main");
 		Assert.Equal (2, Application.loadedLevel);
 	}
 
