@@ -68,6 +68,7 @@ public class MoveForward : MonoBehaviour {
 				if (hit.collider.gameObject ==paused){
 					audio.volume = 0f;
 					isStart=false;
+					isBreak=false;
 					LeadBoltWrapper.LoadAlert();
 					Dialog_paused.SetActive (true);
 					Buttons.SetActive (false);
