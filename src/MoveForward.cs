@@ -30,6 +30,7 @@ public class MoveForward : MonoBehaviour {
 	public AudioSource soundSource;
 	private bool isStart;
 	private bool isBreak;
+	private bool wasStart;
 	private bool isLight = true;
 	private bool checkSprite = true;
 	private Sprite gar1;
@@ -67,6 +68,7 @@ public class MoveForward : MonoBehaviour {
 			if (Physics.Raycast (ray,out hit)){			
 				if (hit.collider.gameObject ==paused){
 					audio.volume = 0f;
+					wasStart=isStart;
 					isStart=false;
 					isBreak=false;
 					LeadBoltWrapper.LoadAlert();
@@ -164,7 +166,7 @@ public class MoveForward : MonoBehaviour {
 			if (Physics.Raycast (ray,out hit)){
 				if (hit.collider.name=="Pause_Resume"){
 					audio.volume=1f;
-					isStart=true;
+					isStart=wasStart;
 					Dialog_paused.SetActive (false);
 					Buttons.SetActive (true);
 				}
@@ -188,6 +190,7 @@ public class MoveForward : MonoBehaviour {
 		// Back on Android pauses the game, it does not quit.
 		if (Input.GetKeyUp (KeyCode.Escape)&& Application.platform==RuntimePlatform.Android) {
 			AdMob.showInterstitial();
+			if (!Dialog_paused.activeInHierarchy) wasStart=isStart;
 			Dialog_paused.SetActive(true);
 			isStart=false;
 			isBreak=false;
