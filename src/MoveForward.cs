@@ -31,7 +31,7 @@ public class MoveForward : MonoBehaviour {
 	private bool isStart;
 	private bool isBreak;
 	private bool wasStart;
-	private bool isLight = true;
+	private bool isLightOff = true;
 	private bool checkSprite = true;
 	private Sprite gar1;
 	private Sprite gar2;
@@ -110,15 +110,14 @@ public class MoveForward : MonoBehaviour {
 					audio.PlayOneShot(hornSound);
 					Invoke("hornSpriteChange",2);
 				}
-				// isLight true means the light is off, and the next tap turns it on.
 				if (hit.collider.gameObject ==diper){
-					if (isLight){
+					if (isLightOff){
 						light.SetActive (true);
-						isLight = false;
+						isLightOff = false;
 					}
 					else{
 						light.SetActive (false);
-						isLight = true;
+						isLightOff = true;
 					}
 				}
 
